@@ -51,7 +51,7 @@ namespace RALVITO
                     address = "/MathParametr.xaml";
                     break;
                 case 4:
-                    address = "/MathRecoeds.xaml";
+                    address = "/MathRecords.xaml";
                     break;
             }
             NavigationService.Navigate(new Uri(address, UriKind.Relative));

@@ -135,7 +135,7 @@ namespace RALVITO
                     // the even neighbour, giving 26312.
                     BonusD = (Math.Round(BonusD / 40 * Per));
                     int Bonus = Convert.ToInt32(BonusD);
-                    string uri = @"/MathResult.xaml" + String.Format("?Time={0}&Per={1}&Bonus={2}&Mode={3}", txtMin.Text+':'+txtSec.Text+':'+txtMili.Text, Per, Bonus, mode);
+                    string uri = @"/MathResult.xaml" + String.Format("?Time={0}&Per={1}&Bonus={2}&Mode={3}&Gmode={4}", txtMin.Text+':'+txtSec.Text+':'+txtMili.Text, Per, Bonus, mode, Gmode);
                     NavigationService.Navigate(new Uri(uri, UriKind.Relative));
                     return;
                 }
