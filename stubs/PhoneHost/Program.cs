@@ -35,6 +35,7 @@ namespace PhoneHost
             if (button != MessageBoxButton.OKCancel)
                 return MessageBoxResult.OK;
             Console.Write("OK or Cancel? ");
+            Console.Out.Flush();
             string answer = Console.ReadLine();
             return answer != null && answer.Trim().Equals("OK", StringComparison.OrdinalIgnoreCase) ? MessageBoxResult.OK : MessageBoxResult.Cancel;
         }
@@ -110,6 +111,7 @@ namespace PhoneHost
             Print(((ContentControl)page).Content, lines);
             foreach (string line in lines)
                 Console.WriteLine(line);
+            Console.Out.Flush();
         }
 
         /// <summary>One line an element; the children of a horizontal StackPanel share one line.</summary>
