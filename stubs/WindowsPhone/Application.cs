@@ -66,7 +66,7 @@ namespace System.Windows
         public double Width { get; set; } = double.NaN;
         public double Height { get; set; } = double.NaN;
         public ResourceDictionary Resources { get; } = new ResourceDictionary();
-        public FrameworkElement Parent { get; internal set; }
+        internal FrameworkElement Parent { get; set; }
 
         internal virtual IEnumerable<FrameworkElement> LogicalChildren
         {

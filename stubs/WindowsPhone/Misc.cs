@@ -55,12 +55,11 @@ namespace System.Windows.Media
 {
     public struct Color
     {
-        public byte A, R, G, B;
     }
 
     public static class Colors
     {
-        public static Color Transparent => new Color { A = 0, R = 255, G = 255, B = 255 };
+        public static Color Transparent => new Color();
     }
 
     public class Brush
@@ -71,10 +70,7 @@ namespace System.Windows.Media
     {
         public SolidColorBrush(Color color)
         {
-            Color = color;
         }
-
-        public Color Color { get; }
     }
 
     namespace Animation

@@ -52,13 +52,13 @@ namespace Microsoft.Phone.Controls
             return true;
         }
 
-        public void GoBack()
+        private void GoBack()
         {
             var page = (PhoneApplicationPage)Content;
             var previous = backStack.Pop();
-            page.NavigatedFrom(new NavigationEventArgs(null));
+            page.NavigatedFrom(new NavigationEventArgs());
             Content = previous;
-            previous.NavigatedTo(new NavigationEventArgs(null));
+            previous.NavigatedTo(new NavigationEventArgs());
         }
 
         /// <summary>Delivers one input to the app, then carries out the navigation it asked for.</summary>
@@ -115,7 +115,7 @@ namespace Microsoft.Phone.Controls
         {
             string[] parts = target.OriginalString.Split(new[] { '?' }, 2);
             var page = (PhoneApplicationPage)Activator.CreateInstance(PageType(parts[0].TrimStart('/')));
-            var args = new NavigationEventArgs(target);
+            var args = new NavigationEventArgs();
             if (Content is PhoneApplicationPage old)
             {
                 old.NavigatedFrom(args);
@@ -205,12 +205,6 @@ namespace System.Windows.Navigation
 
     public class NavigationEventArgs : EventArgs
     {
-        internal NavigationEventArgs(Uri uri)
-        {
-            Uri = uri;
-        }
-
-        public Uri Uri { get; }
     }
 }
 
