@@ -4,12 +4,9 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.IO;
-using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Navigation;
-using System.Xml.Linq;
 
 namespace Microsoft.Phone.Controls
 {
@@ -114,7 +111,8 @@ namespace Microsoft.Phone.Controls
         private void Show(Uri target)
         {
             string[] parts = target.OriginalString.Split(new[] { '?' }, 2);
-            var page = (PhoneApplicationPage)Activator.CreateInstance(PageType(parts[0].TrimStart('/')));
+            var page = (PhoneApplicationPage)Activator.CreateInstance(
+                XamlLoader.Class(Application.Current.GetType().Assembly, parts[0].TrimStart('/')));
             var args = new NavigationEventArgs();
             if (Content is PhoneApplicationPage old)
             {
@@ -132,19 +130,6 @@ namespace Microsoft.Phone.Controls
             page.NavigationContext = new NavigationContext(query);
             Content = page;
             page.NavigatedTo(args);
-        }
-
-        /// <summary>The page class is the x:Class of the XAML file that the path names.</summary>
-        private static Type PageType(string fileName)
-        {
-            var assembly = Application.Current.GetType().Assembly;
-            using (Stream xaml = assembly.GetManifestResourceStream(fileName))
-            {
-                if (xaml == null)
-                    throw new InvalidOperationException("No XAML page named '" + fileName + "'.");
-                XNamespace x = "http://schemas.microsoft.com/winfx/2006/xaml";
-                return assembly.GetType((string)XDocument.Load(xaml).Root.Attribute(x + "Class"), true);
-            }
         }
     }
 

@@ -17,15 +17,23 @@ namespace System.Windows
 
         public static void Load(object component, Uri resourceLocator)
         {
-            string fileName = resourceLocator.OriginalString.Split('/').Last();
-            Assembly assembly = component.GetType().Assembly;
+            Fill(component, component, Root(component.GetType().Assembly, resourceLocator.OriginalString.Split('/').Last()));
+        }
+
+        /// <summary>The root element of the XAML file embedded in the assembly under that name.</summary>
+        public static XElement Root(Assembly assembly, string fileName)
+        {
             using (Stream xaml = assembly.GetManifestResourceStream(fileName))
             {
                 if (xaml == null)
                     throw new InvalidOperationException("No XAML named '" + fileName + "' in " + assembly.GetName().Name + ".");
-                Fill(component, component, XDocument.Load(xaml).Root);
+                return XDocument.Load(xaml).Root;
             }
         }
+
+        /// <summary>The class that the root's x:Class names.</summary>
+        public static Type Class(Assembly assembly, string fileName) =>
+            assembly.GetType((string)Root(assembly, fileName).Attribute(X + "Class"), true);
 
         /// <summary>Sets the element's attributes, then creates its children and puts them in place.</summary>
         private static void Fill(object component, object target, XElement element)
