@@ -44,15 +44,14 @@ namespace RALVITO
             // MathHelp/18.txt.
             this.fileNumber = random.Next(0x13);
             this.LoadTxt(this.fileNumber);
-            // Gmode 3 never writes a record file.
-            if (num2 != 3)
+            // Gmode 3 never writes a record file, and a return to this page does not save it again.
+            if (num2 != 3 && e.NavigationMode == NavigationMode.New)
             {
                 string fileName = "Data" + str + ".txt";
                 this.saveRecord(this.Rtime, fileName);
             }
             // When returning to this page, the saved time and tip replace the fresh random tip.
-            // The record was already saved again above.
-            if (this.appService.State.ContainsKey("time"))
+            if (e.NavigationMode == NavigationMode.Back && this.appService.State.ContainsKey("time"))
             {
                 this.TB1.Text = "Time: " + ((string)this.appService.State["time"]);
                 this.fileNumber = (int)this.appService.State["fileNumber"];

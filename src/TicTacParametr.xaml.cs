@@ -13,7 +13,7 @@ namespace RALVITO
         int mode;
         int level;
         int round;
-        int firstBlood;
+        int firstBlood = 2;
         public TicTacParametr()
         {
             InitializeComponent();
@@ -92,8 +92,6 @@ namespace RALVITO
 
             IDictionary<string, string> QueryStrings = NavigationContext.QueryString;
             mode = Convert.ToInt32(QueryStrings["Mode"]);
-            // Resets the starting side to 2 on each arrival, overriding any earlier radio choice.
-            firstBlood = 2;
                 base.OnNavigatedTo(e);
         }
     }

@@ -53,9 +53,10 @@ namespace Microsoft.Phone.Controls
         {
             var page = (PhoneApplicationPage)Content;
             var previous = backStack.Pop();
-            page.NavigatedFrom(new NavigationEventArgs());
+            var args = new NavigationEventArgs(NavigationMode.Back);
+            page.NavigatedFrom(args);
             Content = previous;
-            previous.NavigatedTo(new NavigationEventArgs());
+            previous.NavigatedTo(args);
         }
 
         /// <summary>Delivers one input to the app, then carries out the navigation it asked for.</summary>
@@ -113,7 +114,7 @@ namespace Microsoft.Phone.Controls
             string[] parts = target.OriginalString.Split(new[] { '?' }, 2);
             var page = (PhoneApplicationPage)Activator.CreateInstance(
                 XamlLoader.Class(Application.Current.GetType().Assembly, parts[0].TrimStart('/')));
-            var args = new NavigationEventArgs();
+            var args = new NavigationEventArgs(NavigationMode.New);
             if (Content is PhoneApplicationPage old)
             {
                 old.NavigatedFrom(args);
@@ -188,8 +189,20 @@ namespace System.Windows.Navigation
         public IDictionary<string, string> QueryString { get; }
     }
 
+    public enum NavigationMode
+    {
+        New,
+        Back,
+    }
+
     public class NavigationEventArgs : EventArgs
     {
+        internal NavigationEventArgs(NavigationMode mode)
+        {
+            NavigationMode = mode;
+        }
+
+        public NavigationMode NavigationMode { get; }
     }
 }
 

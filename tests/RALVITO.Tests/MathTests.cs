@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Phone.Controls;
@@ -40,8 +41,8 @@ namespace RALVITO.Tests
             Assert.IsType<Page1>(Page);
         }
 
-        [Fact]
-        public void AWholeDrillReachesTheResultAndItsRecord()
+        /// <summary>Plays the + - Easy drill from the main menu to its result, waiting before the last tick; the time it sent.</summary>
+        static string Drill(TimeSpan wait)
         {
             Tap("+ -");
             Tap("Easy");
@@ -53,19 +54,38 @@ namespace RALVITO.Tests
             Assert.Equal("", Text("otvet"));
             for (int i = 0; i < 10; i++)
             {
+                if (i == 9)
+                    Thread.Sleep(wait);
                 PhoneDevice.Tick();
                 Assert.IsType<Page1>(Page);
                 Answer();
             }
-            Assert.Equal(10, Vibrations);
             Assert.IsType<MathResult>(Page);
-            string time = Text("TB1").Substring("Time: ".Length);
-            Assert.Matches(@"^\d\d:\d\d:\d\d\d$", time);
-            Assert.NotEqual("", Text("MathText"));
-            Assert.Equal(time, File.ReadAllLines(StoreFile("Data00.txt"))[0]);
+            return Page.NavigationContext.QueryString["Time"];
+        }
+
+        [Fact]
+        public void TwoWholeDrillsEachShowAndRecordTheirOwnTimeOnce()
+        {
+            string first = Drill(TimeSpan.Zero);
+            Assert.Equal(10, Vibrations);
+            Assert.Matches(@"^\d\d:\d\d:\d\d\d$", first);
+            Assert.Equal("Time: " + first, Text("TB1"));
+            Tap("Main menu");
+            string second = Drill(TimeSpan.ParseExact(first, @"mm\:ss\:fff", null) + TimeSpan.FromMilliseconds(1));
+            Assert.Equal("Time: " + second, Text("TB1"));
+            string tip = Text("MathText");
+            Assert.NotEqual("", tip);
+            var records = new[] { first, second, "59:00:000", "59:00:000", "59:00:000" };
+            Assert.Equal(records, File.ReadAllLines(StoreFile("Data00.txt")));
+            Tap("Records");
+            PhoneDevice.Back();
+            Assert.Equal("Time: " + second, Text("TB1"));
+            Assert.Equal(tip, Text("MathText"));
+            Assert.Equal(records, File.ReadAllLines(StoreFile("Data00.txt")));
             Tap("More records");
-            Assert.Equal("  1) " + time, Text("easy1_1"));
-            Assert.Equal("  2) 59:00:000", Text("easy1_2"));
+            Assert.Equal("  1) " + first, Text("easy1_1"));
+            Assert.Equal("  2) " + second, Text("easy1_2"));
             PhoneDevice.Back();
             Assert.IsType<MainPage>(Page);
         }

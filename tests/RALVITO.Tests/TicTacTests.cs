@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Windows.Controls;
+using Microsoft.Phone.Controls;
 using Xunit;
 
 namespace RALVITO.Tests
@@ -37,6 +38,9 @@ namespace RALVITO.Tests
             Type("TB1", "two");
             Tap("Start");
             Type("TB1", "2");
+            Tap("O moves first");
+            Tap("Start");
+            PhoneDevice.Back();
             Tap("Start");
             Assert.Equal(new[]
             {
@@ -44,7 +48,8 @@ namespace RALVITO.Tests
                 "The number of rounds shouldn't be 0!", "The number of rounds must be an integer!",
             }, Messages);
             Assert.IsType<TicTac>(Page);
-            Assert.StartsWith("Round 1 of 2", Text("Info"));
+            Assert.Equal("Round 1 of 2   X 0 : 0 O   Move: X", Text("Info"));
+            Assert.Equal(1, Cells().Count(c => c == 'O'));
         }
 
         [Fact]
