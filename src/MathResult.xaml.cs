@@ -84,6 +84,7 @@ namespace RALVITO
 
         private void PhoneApplicationPage_BackKeyPress(object sender, CancelEventArgs e)
         {
+            e.Cancel = true;
             base.NavigationService.Navigate(new Uri("/MainPage.xaml", UriKind.Relative));
         }
 

@@ -238,6 +238,7 @@ namespace RALVITO
         /// </summary>
         private void PhoneApplicationPage_BackKeyPress(object sender, System.ComponentModel.CancelEventArgs e)
         {
+            e.Cancel = true;
             NavigationService.Navigate(new System.Uri("/MainPage.xaml", UriKind.Relative));
         }
     }

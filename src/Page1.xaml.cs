@@ -74,10 +74,10 @@ namespace RALVITO
             TB1.Opacity = 1;
             txtMin.Text = txtSec.Text = "00";
             txtMili.Text = "000";
-            // The saved state from a suspend takes precedence over the query values, including the
-            // sum count reached and the shown time. The keypad is shown again because the Start
-            // button is not pressed in this case.
-            if (appService.State.ContainsKey("per"))
+            // On a return after a suspend, the saved state takes precedence over the query values,
+            // including the sum count reached and the shown time. The keypad is shown again because
+            // the Start button is not pressed in this case.
+            if (e.NavigationMode == NavigationMode.Back && appService.State.ContainsKey("Per"))
             {
                 mode = (int)appService.State["mode"];
                 Gmode = (int)appService.State["Gmode"];
@@ -342,7 +342,9 @@ namespace RALVITO
                 if (Period == Per)
                 {
                     string uri = @"/MathResult.xaml" + String.Format("?Time={0}&Per={1}&Bonus={2}&Mode={3}&Gmode={4}", txtMin.Text + ':' + txtSec.Text + ':' + txtMili.Text, Per, 0, mode,Gmode);
+                    dt.Stop();
                     NavigationService.Navigate(new Uri(uri, UriKind.Relative));
+                    return;
                 }
                 // The input and the expected answer are cleared before the next sum is set.
                 otvet.Text = "";
@@ -393,6 +395,8 @@ namespace RALVITO
                 e.Cancel = true;
                 return;
             }
+            dt.Stop();
+            e.Cancel = true;
             NavigationService.Navigate(new Uri("/MainPage.xaml", UriKind.Relative));
         }
         /// <summary>

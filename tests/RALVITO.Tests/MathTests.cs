@@ -41,6 +41,16 @@ namespace RALVITO.Tests
             Assert.IsType<Page1>(Page);
         }
 
+        /// <summary>Time passes and the device ticks: the clock of a drill that was left stays as it was.</summary>
+        static void AssertClockStopped(Page1 drill)
+        {
+            var clock = (TextBlock)drill.FindName("txtMili");
+            string shown = clock.Text;
+            Thread.Sleep(5);
+            PhoneDevice.Tick();
+            Assert.Equal(shown, clock.Text);
+        }
+
         /// <summary>Plays the + - Easy drill from the main menu to its result, waiting before the last tick; the time it sent.</summary>
         static string Drill(TimeSpan wait)
         {
@@ -48,6 +58,7 @@ namespace RALVITO.Tests
             Tap("Easy");
             Assert.Equal(Visibility.Collapsed, Find<Button>("Button1").Visibility);
             Tap("Start");
+            var drill = (Page1)Page;
             Assert.Equal(Visibility.Visible, Find<Button>("Button1").Visibility);
             Tap("-");
             Tap("C");
@@ -61,6 +72,9 @@ namespace RALVITO.Tests
                 Answer();
             }
             Assert.IsType<MathResult>(Page);
+            // The answer that ends the drill opens the result once; a second request would carry a bonus.
+            Assert.Equal("0", Page.NavigationContext.QueryString["Bonus"]);
+            AssertClockStopped(drill);
             return Page.NavigationContext.QueryString["Time"];
         }
 
@@ -72,7 +86,7 @@ namespace RALVITO.Tests
             Assert.Matches(@"^\d\d:\d\d:\d\d\d$", first);
             Assert.Equal("Time: " + first, Text("TB1"));
             Tap("Main menu");
-            string second = Drill(TimeSpan.ParseExact(first, @"mm\:ss\:fff", null) + TimeSpan.FromMilliseconds(1));
+            string second = Drill(TimeSpan.ParseExact(first, @"mm\:ss\:fff", null) + TimeSpan.FromMilliseconds(10));
             Assert.Equal("Time: " + second, Text("TB1"));
             string tip = Text("MathText");
             Assert.NotEqual("", tip);
@@ -86,7 +100,7 @@ namespace RALVITO.Tests
             Tap("More records");
             Assert.Equal("  1) " + first, Text("easy1_1"));
             Assert.Equal("  2) " + second, Text("easy1_2"));
-            PhoneDevice.Back();
+            Assert.True(Back());
             Assert.IsType<MainPage>(Page);
         }
 
@@ -95,13 +109,16 @@ namespace RALVITO.Tests
         {
             Tap("+ -");
             Tap("Easy");
+            Tap("Start");
+            var drill = (Page1)Page;
             Answers.Enqueue(MessageBoxResult.Cancel);
             PhoneDevice.Back();
             Assert.IsType<Page1>(Page);
             Answers.Enqueue(MessageBoxResult.OK);
-            PhoneDevice.Back();
+            Assert.True(Back());
             Assert.Equal(new[] { "Do you really want to quit?", "Do you really want to quit?" }, Messages);
             Assert.IsType<MainPage>(Page);
+            AssertClockStopped(drill);
         }
 
         [Fact]
@@ -114,7 +131,7 @@ namespace RALVITO.Tests
             Tap("Main menu");
             Assert.IsType<MainPage>(Page);
             Go("/MathResult.xaml?Time=00:01:500&Per=10&Bonus=0&Mode=1&Gmode=2");
-            PhoneDevice.Back();
+            Assert.True(Back());
             Assert.IsType<MainPage>(Page);
         }
 

@@ -78,6 +78,15 @@ namespace RALVITO.Tests
                 PhoneDevice.Tap(element);
         }
 
+        /// <summary>Presses the back key; true when the page's own handler cancelled the phone's going back.</summary>
+        protected static bool Back()
+        {
+            bool cancelled = false;
+            Page.BackKeyPress += (sender, e) => cancelled = e.Cancel;
+            PhoneDevice.Back();
+            return cancelled;
+        }
+
         protected static void Type(string name, string text) => PhoneDevice.Type((TextBox)Page.FindName(name), text);
 
         protected static string StoreFile(string name) => Path.Combine(Store, name.Replace('\\', Path.DirectorySeparatorChar));
