@@ -70,15 +70,15 @@ namespace RALVITO
                 flag = false;
                 return flag;
             }
-            // These are exact string matches, so "0" and "1" are rejected here but text such as
-            // "00" passes these checks.
-            if (this.TB1.Text == "0")
+            // Any whole number below 1, such as "00" or "-3", gets the 0 message, and "01" the 1
+            // message.
+            if (int.TryParse(this.TB1.Text, out int questions) && questions < 1)
             {
                 MessageBox.Show("The number of questions should not be 0!");
                 flag = false;
                 return flag;
             }
-            if (this.TB1.Text == "1")
+            if (questions == 1)
             {
                 MessageBox.Show("The number of questions shouldn't be 1!");
                 flag = false;
@@ -97,8 +97,8 @@ namespace RALVITO
                 return flag;
             }
 
-            // Each of the texts "0" to "4" is rejected separately by exact match, before the
-            // integer parse.
+            // Each of the texts "0" to "3" is rejected separately by exact match, then any whole
+            // number below five, such as "04" or "-7", before the integer parse.
             if (this.TB2.Text == "0")
             {
                 MessageBox.Show("The maximum number mustn't be less than five!");
@@ -127,7 +127,7 @@ namespace RALVITO
                 return flag;
             }
 
-            if (this.TB2.Text == "4")
+            if (int.TryParse(this.TB2.Text, out int max) && max < 5)
             {
                 MessageBox.Show("The maximum number mustn't be less than five!");
                 flag = false;

@@ -73,8 +73,10 @@ namespace RALVITO
             Uri uriResult = new Uri("MathHelp/" + file + ".txt", UriKind.Relative);
             StreamResourceInfo resourceStream = Application.GetResourceStream(uriResult);
             Stream stream = resourceStream.Stream;
-            StreamReader reader = new StreamReader(stream);
-            this.MathText.Text = reader.ReadToEnd();
+            using (StreamReader reader = new StreamReader(stream))
+            {
+                this.MathText.Text = reader.ReadToEnd();
+            }
         }
 
         private void Button_Click_1(object sender, RoutedEventArgs e)

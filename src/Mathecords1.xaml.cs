@@ -229,6 +229,7 @@ namespace RALVITO
                     }
                 }
             }
+            userDirectory.Dispose();
             return result;
         }
 

@@ -20,7 +20,7 @@ namespace RALVITO
         }
         /// <summary>
         /// Returns false and shows a message on the first failed check, in order: level chosen,
-        /// rounds entered, not "0", parses as Int32.
+        /// rounds entered, not below 1, parses as Int32.
         /// </summary>
         public bool proverka()
         {
@@ -40,9 +40,8 @@ namespace RALVITO
                 a = false;
                 return a;
             }
-            // Only the literal "0" is caught here; "00" or negative numbers pass this check and
-            // the parse.
-            if (TB1.Text == "0")
+            // Any whole number below 1, such as "00" or "-2", is caught here.
+            if (int.TryParse(TB1.Text, out int rounds) && rounds < 1)
             {
                 MessageBox.Show("The number of rounds shouldn't be 0!");
                 a = false;

@@ -3,7 +3,7 @@
 // beside the running program; '\' in a name separates folders, as on the phone.
 namespace System.IO.IsolatedStorage
 {
-    internal class IsolatedStorageFile
+    internal class IsolatedStorageFile : IDisposable
     {
         private readonly string root;
 
@@ -31,6 +31,11 @@ namespace System.IO.IsolatedStorage
 
         public IsolatedStorageFileStream OpenFile(string path, FileMode mode, FileAccess access) =>
             new IsolatedStorageFileStream(FullPath(path), mode, access);
+
+        /// <summary>The store is a folder and holds nothing open: each file's stream closes on its own.</summary>
+        public void Dispose()
+        {
+        }
     }
 
     internal class IsolatedStorageFileStream : FileStream
