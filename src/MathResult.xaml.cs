@@ -32,22 +32,22 @@ namespace RALVITO
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
             IDictionary<string, string> queryString = base.NavigationContext.QueryString;
-            this.TB1.Text = "Time: " + Convert.ToString(queryString["Time"]);
-            this.Rtime = Convert.ToString(queryString["Time"]);
+            this.TB1.Text = "Time: " + queryString["Time"];
+            this.Rtime = queryString["Time"];
             // The record file key is Gmode followed by Mode, e.g. Gmode 1 and Mode 2 give "12", so
             // the file is Data12.txt.
-            int num = Convert.ToInt32(queryString["Mode"]);
-            int num2 = Convert.ToInt32(queryString["Gmode"]);
-            string str = Convert.ToString(num2) + Convert.ToString(num);
+            int mode = Convert.ToInt32(queryString["Mode"]);
+            int gmode = Convert.ToInt32(queryString["Gmode"]);
+            string key = Convert.ToString(gmode) + Convert.ToString(mode);
             Random random = new Random();
-            // Next(0x13) returns 0 to 18, which picks one of the tip files MathHelp/0.txt to
+            // Next(19) returns 0 to 18, which picks one of the tip files MathHelp/0.txt to
             // MathHelp/18.txt.
-            this.fileNumber = random.Next(0x13);
+            this.fileNumber = random.Next(19);
             this.LoadTxt(this.fileNumber);
             // Gmode 3 never writes a record file, and a return to this page does not save it again.
-            if (num2 != 3 && e.NavigationMode == NavigationMode.New)
+            if (gmode != 3 && e.NavigationMode == NavigationMode.New)
             {
-                string fileName = "Data" + str + ".txt";
+                string fileName = "Data" + key + ".txt";
                 this.saveRecord(this.Rtime, fileName);
             }
             // When returning to this page, the saved time and tip replace the fresh random tip.
@@ -96,19 +96,19 @@ namespace RALVITO
         /// means the new time beat none of them. Example: stored 10,20,30,40,50 and new 25 give
         /// 10,20,25,30,40.
         /// </summary>
-        private void saveRecord(string b, string fileName)
+        private void saveRecord(string time, string fileName)
         {
-            string[] strArray = this.ReadTXT(fileName);
-            int[] numArray = new int[5];
-            int num = this.AAAstrToInt(b);
+            string[] times = this.ReadTXT(fileName);
+            int[] numbers = new int[5];
+            int number = this.TimeToInt(time);
             for (int i = 0; i < 5; i++)
             {
-                numArray[i] = this.AAAstrToInt(strArray[i]);
+                numbers[i] = this.TimeToInt(times[i]);
             }
             int index = 100;
             for (int j = 0; j < 5; j++)
             {
-                if (num < numArray[j])
+                if (number < numbers[j])
                 {
                     index = j;
                     break;
@@ -119,15 +119,15 @@ namespace RALVITO
                 // This runs from the end downward so no entry is overwritten before it is moved.
                 for (int k = 3; k >= index; k--)
                 {
-                    numArray[k + 1] = numArray[k];
+                    numbers[k + 1] = numbers[k];
                 }
-                numArray[index] = num;
+                numbers[index] = number;
             }
             for (int m = 0; m < 5; m++)
             {
-                strArray[m] = this.AAAintToStr(numArray[m]);
+                times[m] = this.IntToTime(numbers[m]);
             }
-            this.WriteTXT(strArray, fileName);
+            this.WriteTXT(times, fileName);
         }
 
         /// <summary>
@@ -135,54 +135,43 @@ namespace RALVITO
         /// example, "01:23:456" becomes 123456. Fixed widths keep the integer order the same as the
         /// time order.
         /// </summary>
-        private int AAAstrToInt(string strTime)
+        private int TimeToInt(string time)
         {
-            string str = strTime;
-            string str2 = str[0].ToString() + str[1] + str[3] + str[4] + str[6] + str[7] + str[8];
-            int num = Convert.ToInt32(str2);
-            return num;
+            string digits = time[0].ToString() + time[1] + time[3] + time[4] + time[6] + time[7] + time[8];
+            return Convert.ToInt32(digits);
         }
 
         /// <summary>
-        /// This is the inverse of AAAstrToInt. It pads to seven digits by length, e.g. 123456 (6
+        /// This is the inverse of TimeToInt. It pads to seven digits by length, e.g. 123456 (6
         /// digits) gives "01:23:456". Any length outside 1 to 7 returns "".
         /// </summary>
-        private string AAAintToStr(int strInt)
+        private string IntToTime(int number)
         {
-            string str = Convert.ToString(strInt);
-            string str2 = "";
-            int length = str.Length;
-            switch (length)
+            string str = Convert.ToString(number);
+            switch (str.Length)
             {
                 case 1:
-                    str2 = "00:00:00" + str[0];
-                    return str2;
+                    return "00:00:00" + str[0];
 
                 case 2:
-                    str2 = "00:00:0" + str[0] + str[1];
-                    return str2;
+                    return "00:00:0" + str[0] + str[1];
 
                 case 3:
-                    str2 = "00:00:" + str[0] + str[1] + str[2];
-                    return str2;
+                    return "00:00:" + str[0] + str[1] + str[2];
 
                 case 4:
-                    str2 = "00:0" + str[0] + ":" + str[1] + str[2] + str[3];
-                    return str2;
+                    return "00:0" + str[0] + ":" + str[1] + str[2] + str[3];
 
                 case 5:
-                    str2 = "00:" + str[0] + str[1] + ":" + str[2] + str[3] + str[4];
-                    return str2;
+                    return "00:" + str[0] + str[1] + ":" + str[2] + str[3] + str[4];
 
                 case 6:
-                    str2 = "0" + str[0] + ":" + str[1] + str[2] + ":" + str[3] + str[4] + str[5];
-                    return str2;
+                    return "0" + str[0] + ":" + str[1] + str[2] + ":" + str[3] + str[4] + str[5];
 
                 case 7:
-                    str2 = str[0].ToString() + str[1] + ":" + str[2] + str[3] + ":" + str[4] + str[5] + str[6];
-                    return str2;
+                    return str[0].ToString() + str[1] + ":" + str[2] + str[3] + ":" + str[4] + str[5] + str[6];
             }
-            return str2;
+            return "";
         }
 
         private string DP(char a)
