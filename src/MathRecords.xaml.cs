@@ -24,8 +24,7 @@ namespace RALVITO
             string[] strArray = this.ReadTXT();
             for (int i = 0; i < 10; i++)
             {
-                int num2 = i;
-                switch (num2)
+                switch (i)
                 {
                     case 0:
                         this.T1.Text = Convert.ToString(i + 1) + ")";
