@@ -18,12 +18,12 @@ namespace RALVITO
         /// Labels for the rounding button, indexed by TB3.Tag (0, 1 or 2), so the array order must
         /// match the Tag cycle in TB3_Click.
         /// </summary>
-        string[] str = new string[3];
+        string[] roundLabels = new string[3];
         public MathParametr()
         {
-            str[0] = "Integer";
-            str[1] = "Tenths";
-            str[2] = "Hundredths";
+            roundLabels[0] = "Integer";
+            roundLabels[1] = "Tenths";
+            roundLabels[2] = "Hundredths";
 
             InitializeComponent();
         }
@@ -41,8 +41,8 @@ namespace RALVITO
                 }
                 // Mode and Gmode are both 3 here, and MathResult skips saving records when Gmode
                 // is 3. Round carries TB3.Tag (0 to 2), not the button text.
-                string str = ("/Math.xaml" + string.Format("?Mode={0}&Period={1}&Plus={2}&Minus={3}&Multiplication={4}&Division={5}&Max={6}&Round={7}&Gmode={8}", new object[] { 3, TB1.Text, this.CB1.IsChecked, this.CB2.IsChecked, this.CB3.IsChecked, this.CB4.IsChecked, this.TB2.Text, this.TB3.Tag, 3 }));
-                base.NavigationService.Navigate(new Uri(str, UriKind.Relative));
+                string uri = "/Math.xaml" + string.Format("?Mode={0}&Period={1}&Plus={2}&Minus={3}&Multiplication={4}&Division={5}&Max={6}&Round={7}&Gmode={8}", 3, TB1.Text, this.CB1.IsChecked, this.CB2.IsChecked, this.CB3.IsChecked, this.CB4.IsChecked, this.TB2.Text, this.TB3.Tag, 3);
+                base.NavigationService.Navigate(new Uri(uri, UriKind.Relative));
             }
         }
 
@@ -52,7 +52,7 @@ namespace RALVITO
 
             // Passes only when all four boxes are explicitly unchecked: each must be false and
             // non-null.
-            if ((!this.CB1.IsChecked.GetValueOrDefault()) && this.CB1.IsChecked.HasValue && (!this.CB2.IsChecked.GetValueOrDefault()) && this.CB2.IsChecked.HasValue && (!this.CB3.IsChecked.GetValueOrDefault()) && this.CB3.IsChecked.HasValue && (!this.CB4.IsChecked.GetValueOrDefault()) && this.CB4.IsChecked.HasValue)
+            if (this.CB1.IsChecked == false && this.CB2.IsChecked == false && this.CB3.IsChecked == false && this.CB4.IsChecked == false)
             {
                 MessageBox.Show("Select at least one math operation!");
                 flag = false;
@@ -150,7 +150,7 @@ namespace RALVITO
 
         private void TB3_Click(object sender, RoutedEventArgs e)
         {
-            // Cycles the Tag 0 → 1 → 2 → 0, then shows the matching label from str.
+            // Cycles the Tag 0 → 1 → 2 → 0, then shows the matching label from roundLabels.
             if (Convert.ToInt32(TB3.Tag) == 2)
             {
                 TB3.Tag = 0;
@@ -159,7 +159,7 @@ namespace RALVITO
             {
                 TB3.Tag = Convert.ToInt32(TB3.Tag) + 1;
             }
-            TB3.Content = str[Convert.ToInt32(TB3.Tag)];
+            TB3.Content = roundLabels[Convert.ToInt32(TB3.Tag)];
         }
     }
 }
