@@ -139,8 +139,7 @@ namespace RALVITO
                     NavigationService.Navigate(new Uri(uri, UriKind.Relative));
                     return;
                 }
-                double[] a = new double[3];
-                a = getRandom();
+                double[] a = getRandom();
                // a[2] holds the op code: 0 is +, 1 is -, 2 is *, 3 is /. The format puts the
                // operator between the two operands.
                switch (Convert.ToInt32(a[2]))
@@ -175,7 +174,6 @@ namespace RALVITO
         public double[] getRandom()
         {
             Random r = new Random();
-            Random r1 = new Random();
             double[] a = new double[3];
             bool ForBreak = false;
             // This picks op codes 0 to 3 until it finds one whose flag is on. The loop never ends
